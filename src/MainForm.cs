@@ -354,6 +354,7 @@ namespace IPHelper
             this.cbNetworkCard.Name = "cbNetworkCard";
             this.cbNetworkCard.Size = new System.Drawing.Size(350, 20);
             this.cbNetworkCard.TabIndex = 16;
+            this.cbNetworkCard.SelectedValueChanged += new System.EventHandler(this.cbNetworkCard_SelectedValueChanged);
             // 
             // label1
             // 
@@ -898,6 +899,10 @@ namespace IPHelper
 				return;
 			else
 				lbConfigList.Items.Remove(lbConfigList.SelectedItem);
+			if(!Save())
+			{
+				MessageBox.Show("保存配置文件时出错，保存失败。","错误",MessageBoxButtons.OK,MessageBoxIcon.Hand,MessageBoxDefaultButton.Button1);
+			}
 		}
 
 		#endregion

@@ -1,0 +1,11 @@
+using System;
+
+namespace IPHelper
+{
+    /// <summary>
+    /// 組態資料
+    /// </summary>
+    public interface IConfigInfo
+    {
+    }
+}
