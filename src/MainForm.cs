@@ -945,6 +945,9 @@ namespace IPHelper
 		#region 检测版本
 		private void tstNewVersionCheck_Click(object sender, System.EventArgs e)
 		{
+			// A check already running reports its own result.
+			if(bwCheckVersion.IsBusy)
+				return;
 			ShowStateInfo("正在检测新版本...");
 			// The result is reported by bwCheckVersion_RunWorkerCompleted, which also resets the
 			// status text.

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using IPHelper.com.vellator.www;
 using Xunit;
 
@@ -12,7 +13,7 @@ namespace IPHelper.Tests
     public class VersionTests
     {
         [Fact]
-        public void CheckVersion_AgainstStandInServer_NewerBuildGivesRelease_NoneGivesNull()
+        public void CheckVersion_AgainstStandInServer_NewerBuildGivesRelease_NoneGivesNull_SecondClickWaits()
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
@@ -37,6 +38,24 @@ namespace IPHelper.Tests
                 Assert.Equal(new[] { "1.3", "http://updates.example/iphelper", "支持两组 IP 地址<br/>修正若干问题" },
                              service.CheckVersion("YOUR_PRODUCT_ID", 90110));
                 Assert.Null(service.CheckVersion("YOUR_PRODUCT_ID", 90215));
+
+                // Through the status-bar link, clicked again while the first check still runs.
+                WebRequest.DefaultWebProxy = service.Proxy;
+                using (MainForm form = Ui.Open(Ui.NewConfigPath()))
+                {
+                    System.ComponentModel.BackgroundWorker worker = Ui.Get<System.ComponentModel.BackgroundWorker>(form, "bwCheckVersion");
+                    bool done = false;
+                    worker.RunWorkerCompleted += delegate { done = true; };
+                    ToolStripStatusLabel link = Ui.Get<ToolStripStatusLabel>(form, "tstNewVersionCheck");
+                    Assert.Equal("新版本检测结果", Ui.Answer(DialogResult.No, delegate
+                    {
+                        link.PerformClick();
+                        link.PerformClick();
+                        while (!done)
+                            Application.DoEvents();
+                    }));
+                    Assert.Equal("就绪。", Ui.Get<ToolStripStatusLabel>(form, "tstState").Text);
+                }
             }
             finally
             {
