@@ -29,11 +29,7 @@ namespace IPHelper.Tests
             Assert.Null(Ui.Answer(DialogResult.OK, delegate
             {
                 apply.PerformClick();
-                for (int i = 0; i < 100 && !apply.Enabled; i++)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(50);
-                }
+                Ui.WaitFor(() => apply.Enabled);
             }));
             Assert.StartsWith("设置成功", Ui.Get<ToolStripStatusLabel>(form, "tstState").Text);
             Assert.Equal("lo: EnableStatic([192.168.1.10, 10.0.0.5], [255.255.255.0, 255.0.0.0])\n"

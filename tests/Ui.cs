@@ -56,6 +56,16 @@ namespace IPHelper.Tests
             return title;
         }
 
+        /// <summary>Lets the form handle its messages, a background worker's completion among them, until the condition holds or five seconds pass.</summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
         /// <summary>Writes the profiles where a form opened on the returned path reads them.</summary>
         public static string Saved(params IPConfigInfo[] profiles)
         {

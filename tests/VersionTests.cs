@@ -50,9 +50,8 @@ namespace IPHelper.Tests
                     Assert.Equal("新版本检测结果", Ui.Answer(DialogResult.No, delegate
                     {
                         link.PerformClick();
-                        link.PerformClick();
-                        while (!done)
-                            Application.DoEvents();
+                        try { link.PerformClick(); }
+                        finally { Ui.WaitFor(() => done); }
                     }));
                     Assert.Equal("就绪。", Ui.Get<ToolStripStatusLabel>(form, "tstState").Text);
                 }
