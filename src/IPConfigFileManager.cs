@@ -63,7 +63,7 @@ namespace IPHelper
         {
             // Passes the cached timestamp by reference so the base loader can compare and update
             // it.
-            ConfigInfo = (IPConfigInfo[])DefaultConfigFileManager.LoadConfig(ref m_fileoldchange, IPConfigFileManager.ConfigFilePath,ConfigInfo);
+            ConfigInfo = DefaultConfigFileManager.LoadConfig(ref m_fileoldchange, IPConfigFileManager.ConfigFilePath,ConfigInfo);
             return ConfigInfo as IPConfigInfo[];
         }
 
